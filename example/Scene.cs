@@ -20,7 +20,7 @@ public class Scene {
 			if (scene.Do (line)) {
 				scene.Print ();
 			} else {
-				Console.WriteLine ("Commands: click | upgrade 1-3 | phone | key K | wait SECONDS");
+				Console.WriteLine ("Commands: click | upgrade 1-3 | phone | key K | hold K SECONDS | mouse DX DY | wait SECONDS");
 			}
 		}
 	}
@@ -45,6 +45,8 @@ public class Scene {
 		camera.fieldOfView = 45f;
 		camera.transform.eulerAngles = new Vector3 (20f, 0f, 0f);
 		cam = camera.gameObject;
+		player.AddComponent<WalkController> ();
+		cam.AddComponent<WalkController> ().axes = 1;
 		var playerController = player.AddComponent<PlayerController> ();
 		playerController.objCamera = cam;
 		playerController.pointer = pointer = Add<Image> ("pointer", 0f, 0f, 0f);
@@ -106,7 +108,7 @@ public class Scene {
 	public bool Do (string line) {
 		var words = line.Split (new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		var command = string.Join (" ", words);
-		float seconds;
+		float seconds, x, y;
 		if (command == "click") {
 			if (Shown (game.theButton)) {
 				game.ButtonPressed ();
@@ -124,6 +126,15 @@ public class Scene {
 			Engine.Frame ();
 		} else if (words.Length == 2 && words[0] == "wait" && Number (words[1], out seconds)) {
 			Engine.Run (seconds);
+		} else if (words.Length == 3 && words[0] == "hold" && Number (words[2], out seconds)) {
+			Input.down.Add (words[1]);
+			Input.held.Add (words[1]);
+			Engine.Run (seconds);
+			Input.held.Remove (words[1]);
+		} else if (words.Length == 3 && words[0] == "mouse" && Number (words[1], out x) && Number (words[2], out y)) {
+			Input.mouseX = x;
+			Input.mouseY = y;
+			Engine.Frame ();
 		} else {
 			return false;
 		}

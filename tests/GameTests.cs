@@ -107,6 +107,21 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void WalkModeWalksAwayFromTheDeskAndBackUntilThePhoneIsAnswered () {
+		for (int i = 0; i < 4; i++) {
+			Choose ("upgrade 3");
+		}
+		Do ("key s", "mouse 36 0", "hold w 1");
+		Assert.True (scene.game.welcomeScreen.enabled);
+		Do ("hold w 5");
+		Assert.True (scene.outdoor.volume > 0f);
+		Do ("mouse 36 0", "hold w 6");
+		Assert.False (scene.game.welcomeScreen.enabled);
+		Do ("phone", "hold w 1");
+		Assert.Equal (0f, Vector3.Distance (scene.player.transform.position, new Vector3 (0f, 1f, 0f)), 1);
+	}
+
+	[Fact]
 	public void AnsweringThePhoneBringsItToThePlayerAndEndsTheGame () {
 		Do ("phone");
 		Assert.False (scene.cellPhone.button.enabled || scene.cellPhone.buttonImage.enabled || scene.ring.isPlaying);

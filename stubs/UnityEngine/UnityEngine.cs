@@ -108,12 +108,18 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float Deg2Rad = (float)(Math.PI / 180);
+
 		public static float Lerp (float a, float b, float t) {
 			return a + (b - a) * Math.Max (0f, Math.Min (1f, t));
 		}
 
 		public static float Sin (float f) {
 			return (float)Math.Sin (f);
+		}
+
+		public static float Cos (float f) {
+			return (float)Math.Cos (f);
 		}
 
 		public static int RoundToInt (float f) {
@@ -127,10 +133,33 @@ namespace UnityEngine {
 	}
 
 	public static class Input {
-		public static HashSet<string> down = new HashSet<string> ();
+		public static HashSet<string> down = new HashSet<string> (), held = new HashSet<string> ();
+		public static float mouseX, mouseY;
 
 		public static bool GetKeyDown (string key) {
 			return down.Contains (key);
+		}
+
+		public static bool GetKey (string key) {
+			return down.Contains (key) || held.Contains (key);
+		}
+
+		// Unity's axes, unsmoothed: the mouse's move in this frame, and W/S, D/A as -1, 0 or 1.
+		public static float GetAxis (string axis) {
+			if (axis == "Mouse X") {
+				return mouseX;
+			}
+			if (axis == "Mouse Y") {
+				return mouseY;
+			}
+			if (axis == "Vertical") {
+				return Key ("w") - Key ("s");
+			}
+			return Key ("d") - Key ("a");
+		}
+
+		static float Key (string key) {
+			return GetKey (key) ? 1f : 0f;
 		}
 	}
 
@@ -182,6 +211,7 @@ namespace UnityEngine {
 			objects.Clear ();
 			Time.time = 0f;
 			Input.down.Clear ();
+			Input.held.Clear ();
 			Screen.lockCursor = false;
 		}
 
@@ -197,6 +227,7 @@ namespace UnityEngine {
 				o.Call ("Update", null, true);
 			}
 			Input.down.Clear ();
+			Input.mouseX = Input.mouseY = 0f;
 		}
 
 		public static void Run (float seconds) {
