@@ -149,18 +149,18 @@ public class Scene {
 		return sound.isPlaying ? "playing, volume " + sound.volume.ToString ("0.00", CultureInfo.InvariantCulture) : "off";
 	}
 
-	static string Line (Slider line) {
-		return Mathf.RoundToInt (line.value) + "/" + Mathf.RoundToInt (line.maxValue);
+	static string Line (Slider line, Text numbers) {
+		return Mathf.RoundToInt (line.value) + "/" + Mathf.RoundToInt (line.maxValue) + (numbers.enabled ? ", numbers " + numbers.text : "");
 	}
 
 	public void Print () {
 		Console.WriteLine ("-- " + Time.time.ToString ("0.00", CultureInfo.InvariantCulture) + " s");
 		Console.WriteLine (game.currentRule.text);
 		if (Shown (game.progressBar)) {
-			Console.WriteLine ("Green line: " + Line (game.progressBar) + (game.progressBarNumbers.enabled ? ", numbers " + game.progressBarNumbers.text : ""));
+			Console.WriteLine ("Green line: " + Line (game.progressBar, game.progressBarNumbers));
 		}
 		if (Shown (game.filler1)) {
-			Console.WriteLine ("Red line: " + Line (game.filler1) + (game.filler1Numbers.enabled ? ", numbers " + game.filler1Numbers.text : ""));
+			Console.WriteLine ("Red line: " + Line (game.filler1, game.filler1Numbers));
 		}
 		if (game.levelText.enabled) {
 			Console.WriteLine (game.levelText.text);
