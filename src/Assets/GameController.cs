@@ -104,8 +104,7 @@ public class GameController : MonoBehaviour {
 			case 1:
 				progressMax *= 1.3f;
 				progressBar.maxValue = progressMax;
-				Vector3 lp = progressBar.transform.localScale;
-				if (lp.x < 1.35) {
+				if (progressBar.transform.localScale.x < 1.35) {
 					progressBar.transform.localScale = new Vector3 (progressBar.transform.localScale.x * 1.1f, progressBar.transform.localScale.y * 1.1f, progressBar.transform.localScale.z);
 				}
 				upgrade1 = 0;
@@ -234,7 +233,7 @@ public class GameController : MonoBehaviour {
 					HideAndShow ("First filler", true);
 					HideAndShow ("Upgrade buttons", false);
 
-					switch(this.upgrade1){
+					switch(upgrade1){
 					case 0:
 						upgradeSelect1Text.text = "Fill speed (+40%)";
 						break;

@@ -17,7 +17,7 @@ public class PlayerController : MonoBehaviour {
 		objCamera.SendMessage ("Activate");
 		Screen.lockCursor = true;
 		pointer.enabled = true;
-		camCamera = objCamera.GetComponent<Camera> () as Camera;
+		camCamera = objCamera.GetComponent<Camera> ();
 		camCamera.fieldOfView = 60.0f;
 	}
 
