@@ -39,7 +39,7 @@ public class GameController : MonoBehaviour {
 	public Text filler1Numbers;
 	public Image BackgroundImage;
 	public Sprite newBackground;
-	private float convertRation = 1.0f;
+	private float convertRatio = 1.0f;
 	public GameObject MusicController;
 	public GameObject ObjPlayer;
 	private int walkMode = 0; // 0 - off, 1 - on
@@ -115,7 +115,7 @@ public class GameController : MonoBehaviour {
 		case 2:
 			switch (upgrade2){
 			case 0:
-				convertRation *= 1.15f;
+				convertRatio *= 1.15f;
 				upgrade2 = 1;
 				monitor.SendMessage("Say", "wise");
 				break;
@@ -215,7 +215,7 @@ public class GameController : MonoBehaviour {
 			progressDelta = progressDelta - progress;
 			if (gameProgress > 0) {
 				if (filler1.value < filler1Max) {
-					filler1.value = filler1.value + progressDelta*convertRation;
+					filler1.value = filler1.value + progressDelta*convertRatio;
 					filler1Numbers.text = Mathf.RoundToInt(filler1.value).ToString() + "/" + (Mathf.RoundToInt(filler1Max).ToString());
 				} else {
 					filler1.value = filler1Min;
